@@ -6,6 +6,7 @@ using System.Drawing;
 using System.IO;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -462,6 +463,46 @@ namespace FANticipator
                 }
             }
             return result;
+        }
+
+        /// <summary>
+        /// The data of the amplifier's answer to localCommand ("032" for "^TM" in "^TM032;"), or an
+        /// empty string when that answer did not come, so the caller leaves its box as it was.
+        /// </summary>
+        public string getAmpAnswer(string localReply, string localCommand)
+        {
+            int startIndex = localReply.IndexOf(localCommand);
+            int endIndex = (startIndex == -1) ? -1 : localReply.IndexOf(";", startIndex);
+            if (endIndex == -1)
+            {
+                return "";
+            }
+            startIndex = startIndex + localCommand.Length;
+            return localReply.Substring(startIndex, endIndex - startIndex);
+        }
+
+        /// <summary>
+        /// Field localField of the answer, split at the space ("^VI612 123;" holds volts and amps),
+        /// or -1 when the answer did not come or is not a number, as getIntegerFromString reports.
+        /// </summary>
+        public int getAmpValue(string localReply, string localCommand, int localField)
+        {
+            string[] fields = this.getAmpAnswer(localReply, localCommand).Split(' ');
+            if (localField >= fields.Length)
+            {
+                return -1;
+            }
+            // An empty prefix and a suffix that a field never holds check the whole field.
+            return this.getIntegerFromString(fields[localField], "", ";");
+        }
+
+        /// <summary>
+        /// The folder the program runs from, without a trailing separator, since the caller
+        /// appends "\" and the config file name.
+        /// </summary>
+        public string GetTheExePath()
+        {
+            return AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/');
         }
 
         /// <summary>
@@ -1672,6 +1713,185 @@ namespace FANticipator
 
         }
 
+        /// <summary>
+        /// Wakes a sleeping amplifier with a magic packet: six 0xFF bytes, then the MAC's six bytes
+        /// sixteen times, by UDP to port 9 of the amplifier's subnet broadcast (its address with
+        /// the last number 255), since a sleeping amplifier has no address of its own to answer
+        /// on. Returns the count of bytes sent; 0 when sending failed.
+        /// </summary>
+        public int sendWakeOnLanPacket(string localMACAddress)
+        {
+            byte[] packet = new byte[102];
+            int index = 0;
+            do
+            {
+                // Each MAC byte is two hex digits followed by a colon, so byte n starts at 3 * n.
+                packet[index] = (index < 6) ? (byte)0xFF : Convert.ToByte(localMACAddress.Substring(((index - 6) % 6) * 3, 2), 16);
+                index++;
+            }
+            while (index < packet.Length);
+            string broadcastAddress = this.strKPAIPAddress.Substring(0, this.strKPAIPAddress.LastIndexOf(".") + 1) + "255";
+            try
+            {
+                UdpClient client = new UdpClient();
+                try
+                {
+                    client.EnableBroadcast = true;
+                    return client.Send(packet, packet.Length, broadcastAddress, 9);
+                }
+                finally
+                {
+                    client.Close();
+                }
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// One poll of the amplifier over one TCP connection: the GETs go out together and the
+        /// answers are read until all are in or about a second has passed, so a command the
+        /// amplifier ignores only leaves its box as it was. Returns -1 when an amplifier that had
+        /// answered stops answering, which ends the program, else 0. While the program closes it
+        /// only sends the turn-off command.
+        /// </summary>
+        public int queryTcpServer(string localAddress, string localPort)
+        {
+            string sets = "";
+            string gets = "^BN;^TM;^VI;^WS;^PWI;^FC;^FL;^OS;^AN;^AI;";
+            string reply = "";
+            if (this.isFANticipatorClosing)
+            {
+                sets = "^ON0;";
+                gets = "";
+            }
+            else if (!this.isAmpConnected)
+            {
+                // The serial number is asked on first contact only, for the readings title.
+                gets = gets + "^SN;";
+            }
+            try
+            {
+                TcpClient client = new TcpClient();
+                try
+                {
+                    if (client.ConnectAsync(localAddress, Convert.ToInt32(localPort)).Wait(1000))
+                    {
+                        NetworkStream stream = client.GetStream();
+                        byte[] buffer = Encoding.ASCII.GetBytes(sets + gets);
+                        stream.Write(buffer, 0, buffer.Length);
+                        buffer = new byte[1024];
+                        DateTime deadline = DateTime.Now.AddMilliseconds(1000);
+                        // Each answer ends with ';' like its GET, and a SET gets no answer, so all
+                        // answers are in once the reply holds as many ';' as the GETs.
+                        while ((reply.Split(';').Length < gets.Split(';').Length) && (DateTime.Now < deadline))
+                        {
+                            stream.ReadTimeout = Math.Max(1, (int)(deadline - DateTime.Now).TotalMilliseconds);
+                            int count = stream.Read(buffer, 0, buffer.Length);
+                            if (count == 0)
+                            {
+                                break;
+                            }
+                            reply = reply + Encoding.ASCII.GetString(buffer, 0, count);
+                        }
+                    }
+                }
+                finally
+                {
+                    client.Close();
+                }
+            }
+            catch (Exception)
+            {
+                // A refused connection or a read time-out ends the reading; the answers that came
+                // are still used.
+            }
+            if (this.isFANticipatorClosing)
+            {
+                return 0;
+            }
+            if (reply.IndexOf(";") == -1)
+            {
+                if (this.isAmpConnected)
+                {
+                    MessageBox.Show("The KPA1500 at address " + localAddress + ":" + localPort + " no longer answers. FANticipator will close.", "FANticipator ERROR: KPA1500 not answering");
+                    return -1;
+                }
+                // Before the first answer the timer keeps retrying, so a waking amplifier has time.
+                this.groupBoxReadings.Text = "Establishing connection...";
+                return 0;
+            }
+            if (!this.isAmpConnected)
+            {
+                this.isAmpConnected = true;
+                this.gKPASerialString = this.getAmpAnswer(reply, "^SN");
+                this.labelWOL.Visible = false;
+                this.labelRxTx.Visible = true;
+                this.labelOvr.Visible = true;
+                this.labelFault.Visible = true;
+                this.groupBoxReadings.Text = "Readings from KPA1500 #" + this.gKPASerialString + " at " + localAddress + " on port " + localPort;
+            }
+            int band = this.getAmpValue(reply, "^BN", 0);
+            if ((band >= 0) && (band <= 10))
+            {
+                this.textBoxBand.Text = new string[] { "160", "80", "60", "40", "30", "20", "17", "15", "12", "10", "6" }[band] + "m";
+            }
+            int temperature = this.getAmpValue(reply, "^TM", 0);
+            if (temperature >= 0)
+            {
+                this.intKPAFanTemp = temperature;
+                this.textBoxTemp.Text = Convert.ToString(temperature);
+            }
+            // Volts and amps come in tenths.
+            int volts = this.getAmpValue(reply, "^VI", 0);
+            int amps = this.getAmpValue(reply, "^VI", 1);
+            if ((volts >= 0) && (amps >= 0))
+            {
+                this.textBoxDcVolts.Text = (volts / 10.0).ToString("0.0");
+                this.textBoxDcAmps.Text = (amps / 10.0).ToString("0.0");
+            }
+            // SWR comes in tenths too, and is 000 while receiving.
+            int watts = this.getAmpValue(reply, "^WS", 0);
+            int swr = this.getAmpValue(reply, "^WS", 1);
+            if ((watts >= 0) && (swr >= 0))
+            {
+                this.isAmpTx = watts > 0;
+                this.textBoxRfOutput.Text = Convert.ToString(watts);
+                this.textBoxSwrATU.Text = (swr / 10.0).ToString("0.0");
+                this.progressBarRf.Value = Math.Min(watts, this.progressBarRf.Maximum);
+                this.progressBarSwr.Value = Math.Max(this.progressBarSwr.Minimum, Math.Min(swr, this.progressBarSwr.Maximum));
+                // Reflected power is out x ((SWR - 1) / (SWR + 1))^2, in tenths here.
+                double reflection = (swr - 10.0) / (swr + 10.0);
+                this.textBoxRfReflected.Text = Convert.ToString((int)Math.Round(watts * reflection * reflection));
+                // Efficiency is out / (volts x amps) x 100; both come in tenths, hence 10000.
+                // Without current there is nothing to divide by, and it shows 0.
+                this.intAmpEfficiency = ((volts > 0) && (amps > 0)) ? (int)Math.Round(watts * 10000.0 / (volts * amps)) : 0;
+                this.strAmpEfficiency = Convert.ToString(this.intAmpEfficiency);
+                this.textBoxAmpEfficiency.Text = this.strAmpEfficiency;
+                this.labelRxTx.Text = this.isAmpTx ? "Tx" : "Rx";
+                this.labelRxTx.ForeColor = this.isAmpTx ? Color.Red : Color.Green;
+            }
+            int drive = this.getAmpValue(reply, "^PWI", 0);
+            if (drive >= 0)
+            {
+                this.textBoxRfInput.Text = Convert.ToString(drive);
+            }
+            int fanNow = this.getAmpValue(reply, "^FC", 0);
+            if (fanNow >= 0)
+            {
+                this.textBoxFanNow.Text = Convert.ToString(fanNow);
+            }
+            this.textBoxFanMinimum.Text = this.strKPAFanMinimum;
+            int fault = this.getAmpValue(reply, "^FL", 0);
+            if (fault >= 0)
+            {
+                this.labelFault.ForeColor = (fault > 0) ? Color.Red : Color.Silver;
+            }
+            return 0;
+        }
+
         private void timerTcpPacket_Tick(object sender, EventArgs e)
         {
             // Stops the timer while the query runs so a slow reply cannot let ticks pile up. It is
@@ -1884,6 +2104,16 @@ namespace FANticipator
             {
                 GC.KeepAlive(this);
             }
+        }
+
+        /// <summary>
+        /// The help icon explains the window in a message box, as the edit icon explains the
+        /// config file, so no manual is needed beside the program.
+        /// </summary>
+        private void pxBoxHelp_Click(object sender, EventArgs e)
+        {
+            MessageBox.Show("FANticipator polls the KPA1500 and runs its fans ahead of the heat.\r\n\r\n" + "Readings: band, RF in, out and reflected, SWR, RF efficiency, DC volts and amps,\r\n" + "temperature, the fan minimum of the config (Min) and the one the amp runs (Now).\r\n" + "Tx/Rx, Ovr (FANticipator raised the fan) and Fault show the amp's state.\r\n\r\n" + "Settings: Mode, Antenna and ATU change the amplifier.\r\n\r\n" + "FANticipator: during Tx, run the fans one setting higher; after Tx, keep them at\r\n" + "setting #2 or #1 until the temperature falls below the value beside each.\r\n" + "FANticipator controls the fans only with <FanMinimum> 0 in the config.\r\n\r\n" + "The icon beside this one opens fanticipator.xml to change the address, MAC\r\n" + "address, port, poll interval and shutdown prompt.", "FANticipator HELP");
+            GC.KeepAlive(this);
         }
 
         /// <summary>
