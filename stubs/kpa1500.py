@@ -62,7 +62,6 @@ def execute(command):
                 state[name] = int(command[len(name):])
         if command == 'ON0':
             say('amplifier turned off')
-            sys.stdout.flush()
             raise SystemExit(0)
         return ''
 
