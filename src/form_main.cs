@@ -1862,7 +1862,8 @@ namespace FANticipator
                 this.textBoxSwrATU.Text = (swr / 10.0).ToString("0.0");
                 this.progressBarRf.Value = Math.Min(watts, this.progressBarRf.Maximum);
                 this.progressBarSwr.Value = Math.Max(this.progressBarSwr.Minimum, Math.Min(swr, this.progressBarSwr.Maximum));
-                // Reflected power is out x ((SWR - 1) / (SWR + 1))^2, in tenths here.
+                // Reflected power is out x ((SWR - 1) / (SWR + 1))^2; with SWR in tenths the
+                // ratio is (swr - 10) / (swr + 10).
                 double reflection = (swr - 10.0) / (swr + 10.0);
                 this.textBoxRfReflected.Text = Convert.ToString((int)Math.Round(watts * reflection * reflection));
                 // Efficiency is out / (volts x amps) x 100; both come in tenths, hence 10000.

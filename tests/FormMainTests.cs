@@ -21,6 +21,8 @@ namespace FANticipator.Tests
             WriteConfig("LOCATION", "{X=120,Y=80}", "SIZE", "{Width=420, Height=430}", "Port", "1600", "PollInterval", "700", "PromptAtShutDown", "keep", "FanTxRun", "ON", "Fan1RxRun", "OFF", "Fan2RxRun", "ON", "Fan1RxRunUntil", "35", "Fan2RxRunUntil", "45");
             using (form_main form = NewForm())
             {
+                // Shown, so that the Wake-on-LAN label's Visible tells its own state.
+                form.Show();
                 Assert.Equal(new Point(120, 80), form.Location);
                 Assert.Equal(new Size(420, 430), form.Size);
                 Assert.Equal("1600", form.strKPAPort);
