@@ -1767,10 +1767,53 @@ namespace FANticipator
                 sets = "^ON0;";
                 gets = "";
             }
-            else if (!this.isAmpConnected)
+            else
             {
-                // The serial number is asked on first contact only, for the readings title.
-                gets = gets + "^SN;";
+                // A button the user picked goes out as its SET before the GETs; the flags are
+                // cleared once the answers are in.
+                if (this.isModeOperateChanged)
+                {
+                    sets = sets + (this.radioButtonOperate.Checked ? "^OS1;" : "^OS0;");
+                }
+                if (this.isAnt1Ant2Changed)
+                {
+                    sets = sets + (this.radioButtonAnt2.Checked ? "^AN2;" : "^AN1;");
+                }
+                if (this.isRadioButtonATUChanged)
+                {
+                    sets = sets + (this.radioButtonTune.Checked ? "^FT;" : (this.radioButtonIn.Checked ? "^AI1;" : "^AI0;"));
+                }
+                int fanShown;
+                if (!this.isAmpConnected)
+                {
+                    // The serial number is asked on first contact only, for the readings title.
+                    gets = gets + "^SN;";
+                }
+                else if ((this.intKPAFanMinimum == 0) && int.TryParse(this.textBoxFanNow.Text, out fanShown))
+                {
+                    // The fans run ahead of the heat, from the last poll's temperature and keying:
+                    // the set thresholds raise the level, transmitting adds one more. A new level
+                    // holds at least until timerFanMinimum ticks.
+                    int level = 0;
+                    if (this.checkBoxFan1RxRun.Checked && (this.intKPAFanTemp >= this.upDownFan1RxRunUntil.Value))
+                    {
+                        level = 1;
+                    }
+                    if (this.checkBoxFan2RxRun.Checked && (this.intKPAFanTemp >= this.upDownFan2RxRunUntil.Value))
+                    {
+                        level = 2;
+                    }
+                    if (this.isAmpTx && this.checkBoxFanTxRun.Checked)
+                    {
+                        level = Math.Min(level + 1, 6);
+                    }
+                    if ((level != fanShown) && !this.isFanTimerRunning)
+                    {
+                        sets = sets + "^FC" + Convert.ToString(level) + ";";
+                        this.isFanTimerRunning = true;
+                        this.timerFanMinimum.Start();
+                    }
+                }
             }
             try
             {
@@ -1883,6 +1926,8 @@ namespace FANticipator
             if (fanNow >= 0)
             {
                 this.textBoxFanNow.Text = Convert.ToString(fanNow);
+                // A fan minimum above the configured one is the program's override.
+                this.labelOvr.ForeColor = (fanNow > this.intKPAFanMinimum) ? Color.Red : Color.Silver;
             }
             this.textBoxFanMinimum.Text = this.strKPAFanMinimum;
             int fault = this.getAmpValue(reply, "^FL", 0);
@@ -1890,6 +1935,27 @@ namespace FANticipator
             {
                 this.labelFault.ForeColor = (fault > 0) ? Color.Red : Color.Silver;
             }
+            // The buttons show the amplifier's state, with the SETs of this poll taken.
+            int mode = this.getAmpValue(reply, "^OS", 0);
+            if (mode >= 0)
+            {
+                ((mode == 1) ? this.radioButtonOperate : this.radioButtonStandby).Checked = true;
+            }
+            int antenna = this.getAmpValue(reply, "^AN", 0);
+            if (antenna >= 0)
+            {
+                ((antenna == 2) ? this.radioButtonAnt2 : this.radioButtonAnt1).Checked = true;
+            }
+            int atu = this.getAmpValue(reply, "^AI", 0);
+            if (atu >= 0)
+            {
+                ((atu == 1) ? this.radioButtonIn : this.radioButtonBypass).Checked = true;
+            }
+            // Showing the state raises the flags again through the CheckedChanged handlers;
+            // clearing them keeps it from being sent back.
+            this.isModeOperateChanged = false;
+            this.isAnt1Ant2Changed = false;
+            this.isRadioButtonATUChanged = false;
             return 0;
         }
 

@@ -172,6 +172,114 @@ namespace FANticipator.Tests
         }
 
         [Fact]
+        public void PickedButtonsReachTheAmplifierOnce()
+        {
+            using (AmpStandIn amp = new AmpStandIn())
+            {
+                WriteConfig("Port", amp.Port);
+                using (form_main form = NewForm())
+                {
+                    form.queryTcpServer("127.0.0.1", amp.Port);
+                    int before = amp.Lines.Count;
+                    Find<RadioButton>(form, "radioButtonStandby").Checked = true;
+                    Find<RadioButton>(form, "radioButtonAnt2").Checked = true;
+                    Find<RadioButton>(form, "radioButtonBypass").Checked = true;
+                    form.queryTcpServer("127.0.0.1", amp.Port);
+                    form.queryTcpServer("127.0.0.1", amp.Port);
+                    Assert.Equal(new[] { "^OS0;", "^AN2;", "^AI0;" }, amp.Lines.Skip(before).Where(line => line.Any(char.IsDigit)));
+                    Assert.True(Find<RadioButton>(form, "radioButtonStandby").Checked);
+                    Assert.True(Find<RadioButton>(form, "radioButtonAnt2").Checked);
+                    Assert.True(Find<RadioButton>(form, "radioButtonBypass").Checked);
+                    // After a Tune the amplifier reports the ATU in line.
+                    Find<RadioButton>(form, "radioButtonTune").Checked = true;
+                    form.queryTcpServer("127.0.0.1", amp.Port);
+                    Assert.Contains("^FT;", amp.Lines);
+                    Assert.True(Find<RadioButton>(form, "radioButtonIn").Checked);
+                }
+            }
+        }
+
+        [Fact]
+        public void AmplifiersOwnStateShowsOnTheButtonsAndIsNotSentBack()
+        {
+            using (AmpStandIn amp = new AmpStandIn())
+            {
+                WriteConfig("Port", amp.Port);
+                using (form_main form = NewForm())
+                {
+                    amp.Send("^OS0;^AN2;^AI0;");
+                    int before = amp.Lines.Count;
+                    form.queryTcpServer("127.0.0.1", amp.Port);
+                    form.queryTcpServer("127.0.0.1", amp.Port);
+                    Assert.True(Find<RadioButton>(form, "radioButtonStandby").Checked);
+                    Assert.True(Find<RadioButton>(form, "radioButtonAnt2").Checked);
+                    Assert.True(Find<RadioButton>(form, "radioButtonBypass").Checked);
+                    Assert.DoesNotContain(amp.Lines.Skip(before), line => line.Any(char.IsDigit));
+                }
+            }
+        }
+
+        [Fact]
+        public void FansRunAheadOfTheHeatAndHoldEachLevel()
+        {
+            using (AmpStandIn amp = new AmpStandIn())
+            {
+                WriteConfig("Port", amp.Port, "Fan1RxRunUntil", "40", "Fan2RxRunUntil", "50");
+                using (form_main form = NewForm())
+                {
+                    TextBox fanNow = Find<TextBox>(form, "textBoxFanNow");
+                    form.queryTcpServer("127.0.0.1", amp.Port);
+                    amp.Type("tx 900");
+                    form.queryTcpServer("127.0.0.1", amp.Port);
+                    form.queryTcpServer("127.0.0.1", amp.Port);
+                    Assert.Equal("1", fanNow.Text);
+                    Assert.Equal(Color.Red, Find<Label>(form, "labelOvr").ForeColor);
+                    Assert.True(form.timerFanMinimum.Enabled);
+                    // While the timer runs the level holds.
+                    amp.Type("rx");
+                    amp.Type("temp 52");
+                    form.queryTcpServer("127.0.0.1", amp.Port);
+                    form.queryTcpServer("127.0.0.1", amp.Port);
+                    Assert.Equal("1", fanNow.Text);
+                    foreach (string[] step in new[] { new[] { "52", "2" }, new[] { "45", "1" }, new[] { "35", "0" } })
+                    {
+                        amp.Type("temp " + step[0]);
+                        form.queryTcpServer("127.0.0.1", amp.Port);
+                        // What the timer's tick does.
+                        form.isFanTimerRunning = false;
+                        form.queryTcpServer("127.0.0.1", amp.Port);
+                        Assert.Equal(step[1], fanNow.Text);
+                    }
+                    Assert.Equal(Color.Silver, Find<Label>(form, "labelOvr").ForeColor);
+                }
+            }
+        }
+
+        [Fact]
+        public void FansAreLeftAloneWithAFanMinimum()
+        {
+            using (AmpStandIn amp = new AmpStandIn())
+            {
+                WriteConfig("Port", amp.Port, "FanMinimum", "1");
+                form_main form = null;
+                Assert.Equal(new[] { "FANticipator FAN SPEED - MIN is not 0" }, CloseMessageBoxes(() => form = new form_main()));
+                using (form)
+                {
+                    // The amplifier runs its own fan minimum, as set on its panel.
+                    amp.Send("^FC1;");
+                    int before = amp.Lines.Count;
+                    form.queryTcpServer("127.0.0.1", amp.Port);
+                    amp.Type("tx 900");
+                    form.queryTcpServer("127.0.0.1", amp.Port);
+                    form.queryTcpServer("127.0.0.1", amp.Port);
+                    Assert.DoesNotContain(amp.Lines.Skip(before), line => line.Any(char.IsDigit));
+                    Assert.Equal("1", Find<TextBox>(form, "textBoxFanNow").Text);
+                    Assert.Equal(Color.Silver, Find<Label>(form, "labelOvr").ForeColor);
+                }
+            }
+        }
+
+        [Fact]
         public void StartWakesTheSleepingAmplifier()
         {
             using (AmpStandIn amp = new AmpStandIn("--mac 00:1A:2B:3C:4D:5E"))

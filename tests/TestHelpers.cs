@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using FANticipator;
@@ -145,6 +146,18 @@ namespace FANticipator.Tests
                 Thread.Sleep(50);
             }
             Assert.Contains(this.Lines, line => line != null && line.StartsWith(start));
+        }
+
+        /// <summary>
+        /// Sends commands straight to the stand-in, as the amplifier's own panel would change it.
+        /// </summary>
+        public void Send(string commands)
+        {
+            using (TcpClient client = new TcpClient("127.0.0.1", Convert.ToInt32(this.Port)))
+            {
+                client.GetStream().Write(Encoding.ASCII.GetBytes(commands), 0, commands.Length);
+            }
+            this.WaitFor(commands.Substring(commands.LastIndexOf('^')));
         }
 
         /// <summary>
