@@ -709,8 +709,8 @@ namespace FANticipator
                     // Polling starts only when the address passed, so an invalid address leaves
                     // the form open but idle.
                     this.timerTcpPacket.Enabled = true;
-                    int pollInterval = int.Parse(this.simpleXML("extract", this.gXmlConfigString, "KPAconfig", "PollInterval", ""));
-                    // Poll intervals outside 100 to 5000 ms fall back to 500.
+                    int.TryParse(this.simpleXML("extract", this.gXmlConfigString, "KPAconfig", "PollInterval", ""), out int pollInterval);
+                    // Poll intervals outside 100 to 5000 ms, a missing entry or text fall back to 500.
                     if ((pollInterval >= 100) && (pollInterval <= 5000))
                     {
                         this.timerTcpPacket.Interval = pollInterval;
@@ -735,7 +735,6 @@ namespace FANticipator
                     }
                     string fanMinimum = this.simpleXML("extract", this.gXmlConfigString, "KPAsettings", "FanMinimum", "");
                     this.strKPAFanMinimum = fanMinimum;
-                    this.intKPAFanMinimum = int.Parse(fanMinimum);
                     if ("012345".Contains(this.strKPAFanMinimum) && (this.strKPAFanMinimum.Length == 1))
                     {
                         if (this.strKPAFanMinimum != "0")
@@ -747,6 +746,7 @@ namespace FANticipator
                     {
                         this.strKPAFanMinimum = "0";
                     }
+                    this.intKPAFanMinimum = int.Parse(this.strKPAFanMinimum);
                     // The saved fan options are restored only when the minimum fan setting is 0.
                     // Otherwise the Tx and setting #1 boxes are forced off.
                     if (this.intKPAFanMinimum == 0)
@@ -783,14 +783,21 @@ namespace FANticipator
                     }
                     string fan1Until = this.simpleXML("extracttoupper", this.gXmlConfigString, "KPAsettings", "Fan1RxRunUntil", "");
                     this.strFan1RxRunUntil = fan1Until;
-                    decimal fan1UntilValue = Convert.ToInt32(fan1Until);
+                    int.TryParse(fan1Until, out int fan1UntilValue);
                     // Setting Value fires the ValueChanged handler, which enforces the #1 < #2
-                    // ordering and writes the value back into the config string.
-                    this.upDownFan1RxRunUntil.Value = fan1UntilValue;
+                    // ordering and writes the value back into the config string. A missing entry,
+                    // text or a value outside the up-down's range keeps the up-down's own value.
+                    if ((fan1UntilValue >= this.upDownFan1RxRunUntil.Minimum) && (fan1UntilValue <= this.upDownFan1RxRunUntil.Maximum))
+                    {
+                        this.upDownFan1RxRunUntil.Value = fan1UntilValue;
+                    }
                     string fan2Until = this.simpleXML("extracttoupper", this.gXmlConfigString, "KPAsettings", "Fan2RxRunUntil", "");
                     this.strFan2RxRunUntil = fan2Until;
-                    decimal fan2UntilValue = Convert.ToInt32(fan2Until);
-                    this.upDownFan2RxRunUntil.Value = fan2UntilValue;
+                    int.TryParse(fan2Until, out int fan2UntilValue);
+                    if ((fan2UntilValue >= this.upDownFan2RxRunUntil.Minimum) && (fan2UntilValue <= this.upDownFan2RxRunUntil.Maximum))
+                    {
+                        this.upDownFan2RxRunUntil.Value = fan2UntilValue;
+                    }
                 }
                 else
                 {
@@ -2012,7 +2019,10 @@ namespace FANticipator
             this.gXmlConfigString = str;
             // The whole in-memory config is written here, so the checkbox and up-down edits made
             // while running are saved only at close.
-            writeXMLFile(gXmlConfigFileName, str);
+            if (writeXMLFile(gXmlConfigFileName, str) != 0)
+            {
+                MessageBox.Show("The fanticipator.xml config file could not be written. The window's location and size and the fan settings were not saved.", "FANticipator ERROR - configuration file fanticipator.xml");
+            }
             if (this.isAmpConnected)
             {
                 // The question is shown only while connected, prompting is enabled, and no earlier

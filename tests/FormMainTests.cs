@@ -57,6 +57,29 @@ namespace FANticipator.Tests
             }
         }
 
+        [Theory]
+        [InlineData("PollInterval", "fast")]
+        [InlineData("FanMinimum", "x")]
+        [InlineData("FanMinimum", "7")]
+        [InlineData("Fan1RxRunUntil", "45")]
+        [InlineData("Fan2RxRunUntil", "hot")]
+        public void StartFallsBackFromAWrongNumber(string child, string value)
+        {
+            WriteConfig("Fan1RxRunUntil", "30", child, value);
+            using (form_main form = NewForm())
+            {
+                // The fans stay the program's, with the saved fan options, the poll runs every 500
+                // ms, and a wrong threshold keeps its up-down's own 40 or 55.
+                Assert.Equal(0, form.intKPAFanMinimum);
+                Assert.True(Find<CheckBox>(form, "checkBoxFanTxRun").Checked);
+                Assert.True(Find<CheckBox>(form, "checkBoxFan2RxRun").Checked);
+                System.Windows.Forms.Timer poll = (System.Windows.Forms.Timer)typeof(form_main).GetField("timerTcpPacket", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Assert.Equal(500, poll.Interval);
+                Assert.Equal(child == "Fan1RxRunUntil" ? 40 : 30, Find<NumericUpDown>(form, "upDownFan1RxRunUntil").Value);
+                Assert.Equal(child == "Fan2RxRunUntil" ? 55 : 50, Find<NumericUpDown>(form, "upDownFan2RxRunUntil").Value);
+            }
+        }
+
         [Fact]
         public void FanSettingsChangeTheConfigAndKeepThresholdOneBelowTwo()
         {
