@@ -803,7 +803,6 @@ namespace FANticipator
                 {
                     MessageBox.Show("The KPA1500 IP Address in the fanticipator.xml file is invalid." + " Must be in the format n.n.n.n\n\rPlease edit your fanticipator.xml file.", "FANticipator IP ADDRESS - Config file IP ADDRESS invalid");
                 }
-                GC.KeepAlive(this);
                 isConstructed = true;
             }
             finally
@@ -1993,7 +1992,6 @@ namespace FANticipator
             }
             this.timerTcpPacket.Stop();
             this.timerTcpPacket.Start();
-            GC.KeepAlive(this);
         }
 
         /// <summary>
@@ -2090,7 +2088,6 @@ namespace FANticipator
             }
             value = this.upDownFan1RxRunUntil.Value;
             this.gXmlConfigString = this.simpleXML("modify", this.gXmlConfigString, "KPAsettings", "Fan1RxRunUntil", Convert.ToString(value));
-            GC.KeepAlive(this);
         }
 
         private void checkBoxFan2RxRun_CheckedChanged(object sender, EventArgs e)
@@ -2120,7 +2117,6 @@ namespace FANticipator
             }
             value = this.upDownFan2RxRunUntil.Value;
             this.gXmlConfigString = this.simpleXML("modify", this.gXmlConfigString, "KPAsettings", "Fan2RxRunUntil", Convert.ToString(value));
-            GC.KeepAlive(this);
         }
 
         /// <summary>
@@ -2175,11 +2171,6 @@ namespace FANticipator
                 this.isFANticipatorClosing = true;
                 Module1.WSACleanup();
                 Application.Exit();
-                GC.KeepAlive(this);
-            }
-            else
-            {
-                GC.KeepAlive(this);
             }
         }
 
@@ -2190,7 +2181,6 @@ namespace FANticipator
         private void pxBoxHelp_Click(object sender, EventArgs e)
         {
             MessageBox.Show("FANticipator polls the KPA1500 and runs its fans ahead of the heat.\r\n\r\n" + "Readings: band, RF in, out and reflected, SWR, RF efficiency, DC volts and amps,\r\n" + "temperature, the fan minimum of the config (Min) and the one the amp runs (Now).\r\n" + "Tx/Rx, Ovr (FANticipator raised the fan) and Fault show the amp's state.\r\n\r\n" + "Settings: Mode, Antenna and ATU change the amplifier.\r\n\r\n" + "FANticipator: during Tx, run the fans one setting higher; after Tx, keep them at\r\n" + "setting #2 or #1 until the temperature falls below the value beside each.\r\n" + "FANticipator controls the fans only with <FanMinimum> 0 in the config.\r\n\r\n" + "The icon beside this one opens fanticipator.xml to change the address, MAC\r\n" + "address, port, poll interval and shutdown prompt.", "FANticipator HELP");
-            GC.KeepAlive(this);
         }
 
         /// <summary>
@@ -2218,12 +2208,10 @@ namespace FANticipator
 
         private void DisposeComponents()
         {
-            IContainer components = this.components;
-            if (components != null)
+            if (this.components != null)
             {
-                components.Dispose();
+                this.components.Dispose();
             }
-            GC.KeepAlive(this);
         }
     }
 }
