@@ -233,12 +233,12 @@ namespace FANticipator
                 // If the opening tag is missing or sits beyond 4096 characters, the end falls back
                 // to 4096. Otherwise the end is just past "</name>": close index + name length +
                 // 3.
-                int stanzaEnd = (startIndex < 0 || (startIndex > 0x1000)) ? 0x1000 : (((parm2.Length + parm1.IndexOf("</" + parm2 + ">", startIndex)) + 3));
+                int stanzaEnd = (startIndex < 0 || (startIndex > 4096)) ? 4096 : (((parm2.Length + parm1.IndexOf("</" + parm2 + ">", startIndex)) + 3));
                 // Content starts right after "<name>". For "<FORM>" found at 0, that is 4 + 0 + 2
                 // = 6.
                 int contentStart = ((parm2.Length + parm1.IndexOf("<" + parm2 + ">")) + 2);
                 int contentLength = (parm1.IndexOf("</" + parm2 + ">") - contentStart);
-                if ((contentLength < 0 || contentLength > 0x1000))
+                if ((contentLength < 0 || contentLength > 4096))
                 {
                     return "MISSING PARENT";
                 }
@@ -315,7 +315,7 @@ namespace FANticipator
                 // parent. Any lookup failure returns the document unchanged instead of throwing.
                 int startIndex = parm1.IndexOf("<" + parm2 + ">") + 1;
                 int parentLength = parm1.IndexOf("</" + parm2 + ">", startIndex) - startIndex;
-                if (parentLength < 0 || parentLength > 0x1000)
+                if (parentLength < 0 || parentLength > 4096)
                 {
                     return parm1;
                 }
@@ -323,7 +323,7 @@ namespace FANticipator
                 // Removal spans the child's opening tag through "</child>", which adds child
                 // length + 3 for "</" and ">".
                 int removeLength = parm1.IndexOf("</" + parm3 + ">", startIndex) + parm3.Length + (3 - childStart);
-                if (removeLength > 0x1000 || removeLength <= 0)
+                if (removeLength > 4096 || removeLength <= 0)
                 {
                     return parm1;
                 }
@@ -574,12 +574,12 @@ namespace FANticipator
                 {
                     // Negative results from getIntegerFromString mean "not found or not numeric",
                     // so 25 pixels is used instead.
-                    locationX = 0x19;
+                    locationX = 25;
                 }
                 int locationY = this.getIntegerFromString(this.gXmlConfigString, ",Y=", "}</LOCATION>");
                 if (locationY < 0)
                 {
-                    locationY = 0x19;
+                    locationY = 25;
                 }
                 base.StartPosition = FormStartPosition.Manual;
                 Point point = new Point(locationX, locationY);
@@ -587,14 +587,14 @@ namespace FANticipator
                 int width = this.getIntegerFromString(this.gXmlConfigString, "<SIZE>{Width=", ", Height=");
                 // Widths under 161 fall back to 398 and heights under 300 fall back to 412, so a
                 // damaged entry cannot shrink the window to nothing.
-                if (width < 0xa1)
+                if (width < 161)
                 {
-                    width = 0x18e;
+                    width = 398;
                 }
                 int height = this.getIntegerFromString(this.gXmlConfigString, ", Height=", "}</SIZE>");
                 if (height < 300)
                 {
-                    height = 0x19c;
+                    height = 412;
                 }
                 Size size = new Size(width, height);
                 base.Size = size;
@@ -665,7 +665,7 @@ namespace FANticipator
                         // A MAC must be 17 characters, with ':' at positions 2, 5, 8, 11 and 14
                         // and upper-case hex digits elsewhere. The value was upper-cased above, so
                         // lower-case input also passes.
-                        if (this.strKPAMACAddress.Length == 0x11)
+                        if (this.strKPAMACAddress.Length == 17)
                         {
                             string hexDigits = "01234567890ABCDEF";
                             int macIndex = 0;
