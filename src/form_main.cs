@@ -343,12 +343,10 @@ namespace FANticipator
             string content = "";
             try
             {
-                string noParm;
                 if (!File.Exists(localFileName))
                 {
                     MessageBox.Show("The fanticipator.xml config file is missing. " + "FANticipator will create a new file for you with some default settings.\r\n\r\n" + "You must at least insert your amplifier's IP <Address>. " + "For Wake On LAN (WoL) operation you must also add the amplifier's <MACAddress>.\r\n\r\n" + "You can ignore the other configuration settings. They are optional and can be adjusted later.", "MISSING FILE - fanticipator.xml");
-                    string localXMLstring = string.Empty;
-                    localXMLstring = this.simpleXML("create", "xml version=\"1.0\" encoding=\"utf-8\"", "FORM", localXMLstring, localXMLstring);
+                    string localXMLstring = this.simpleXML("create", "xml version=\"1.0\" encoding=\"utf-8\"", "FORM", "", "");
                     localXMLstring = this.simpleXML("addchild", localXMLstring, "FORM", "LOCATION", "{X=100,Y=100}");
                     localXMLstring = this.simpleXML("addchild", localXMLstring, "FORM", "SIZE", "{Width=400, Height=410}");
                     // Each "addparent" appends a new root-level element, so the default file holds
@@ -366,7 +364,7 @@ namespace FANticipator
                     localXMLstring = this.simpleXML("addchild", localXMLstring, "KPAsettings", "Fan1RxRunUntil", "40");
                     localXMLstring = this.simpleXML("addchild", localXMLstring, "KPAsettings", "Fan2RxRun", "OFF");
                     localXMLstring = this.simpleXML("addchild", localXMLstring, "KPAsettings", "Fan2RxRunUntil", "50");
-                    noParm = "";
+                    string noParm = "";
                     this.writeXMLFile(localFileName, this.simpleXML("pretty", localXMLstring, noParm, noParm, noParm));
                     Module1.Sleep(500);
                     Process.Start("Notepad", localFileName);
@@ -556,11 +554,10 @@ namespace FANticipator
             {
                 gXmlConfigString = this.readXMLFile(this.gXmlConfigFileName);
                 string noParm = "";
-                string prettyXml = this.simpleXML("pretty", gXmlConfigString, noParm, noParm, noParm);
-                gXmlConfigString = prettyXml;
+                gXmlConfigString = this.simpleXML("pretty", gXmlConfigString, noParm, noParm, noParm);
                 // readXMLFile reports failures as text, and "pretty" leaves that text unchanged
                 // because it has no tags or line breaks, so the prefix test still matches.
-                if (prettyXml.IndexOf("ERROR") == 0)
+                if (gXmlConfigString.IndexOf("ERROR") == 0)
                 {
                     MessageBox.Show("There is a formatting or syntax error in the fanticipator.xml file.\r\n\r\n" + "Delete the file and the program will create a new file.", "FANticipator XML ERROR - configuration file fanticipator.xml");
                     Module1.WSACleanup();
@@ -581,9 +578,8 @@ namespace FANticipator
                 {
                     locationY = 25;
                 }
-                base.StartPosition = FormStartPosition.Manual;
-                Point point = new Point(locationX, locationY);
-                base.Location = point;
+                this.StartPosition = FormStartPosition.Manual;
+                this.Location = new Point(locationX, locationY);
                 int width = this.getIntegerFromString(this.gXmlConfigString, "<SIZE>{Width=", ", Height=");
                 // Widths under 161 fall back to 398 and heights under 300 fall back to 412, so a
                 // damaged entry cannot shrink the window to nothing.
@@ -596,13 +592,11 @@ namespace FANticipator
                 {
                     height = 412;
                 }
-                Size size = new Size(width, height);
-                base.Size = size;
-                string portString = this.simpleXML("extract", this.gXmlConfigString, "KPAconfig", "Port", "");
-                this.strKPAPort = portString;
+                this.Size = new Size(width, height);
+                this.strKPAPort = this.simpleXML("extract", this.gXmlConfigString, "KPAconfig", "Port", "");
                 string portDigits = "0123456789";
                 int portIndex = 0;
-                if (0 < portString.Length)
+                if (0 < this.strKPAPort.Length)
                 {
                     do
                     {
@@ -618,20 +612,17 @@ namespace FANticipator
                 {
                     isInvalid = true;
                 }
-                // Accepts ports 1025 to 65535 only: subtracting 1025 and comparing unsigned turns
-                // anything below 1025 into a huge value, so 1024 becomes 4294967295 and fails,
-                // while 65535 gives 64510 and passes.
-                if (isInvalid || (uint)(Convert.ToInt32(this.strKPAPort) - 1025) > 64510u)
+                // Accepts ports 1025 to 65535 only.
+                if (isInvalid || (Convert.ToInt32(this.strKPAPort) < 1025) || (Convert.ToInt32(this.strKPAPort) > 65535))
                 {
                     MessageBox.Show("Error in port assignment for = " + this.strKPAPort + ".\nAssigning KPA1500 default 1500. ", "FANticipator ERROR: Port number out of range");
                     this.strKPAPort = "1500";
                 }
-                string addressString = this.simpleXML("extract", this.gXmlConfigString, "KPAconfig", "Address", "");
-                this.strKPAIPAddress = addressString;
+                this.strKPAIPAddress = this.simpleXML("extract", this.gXmlConfigString, "KPAconfig", "Address", "");
                 bool isAddressValid = false;
                 // Only length (7 to 15 characters) and the character set (digits and dots) are
                 // checked. Octet count and value ranges are not.
-                if ((addressString.Length >= 7) && (this.strKPAIPAddress.Length <= 15))
+                if ((this.strKPAIPAddress.Length >= 7) && (this.strKPAIPAddress.Length <= 15))
                 {
                     isInvalid = false;
                     string addressChars = ".01234567890";
@@ -653,9 +644,8 @@ namespace FANticipator
                 if (isAddressValid)
                 {
                     this.groupBoxReadings.Text = "Readings from KPA1500 at address " + this.strKPAIPAddress + " on port " + this.strKPAPort;
-                    string macString = this.simpleXML("extract", this.gXmlConfigString, "KPAconfig", "MACAddress", "").ToUpper();
-                    this.strKPAMACAddress = macString;
-                    if (macString == "MISSING CHILD")
+                    this.strKPAMACAddress = this.simpleXML("extract", this.gXmlConfigString, "KPAconfig", "MACAddress", "").ToUpper();
+                    if (this.strKPAMACAddress == "MISSING CHILD")
                     {
                         this.strKPAMACAddress = "00:00:00:00:00:00";
                     }
@@ -719,12 +709,11 @@ namespace FANticipator
                     {
                         this.timerTcpPacket.Interval = 500;
                     }
-                    string promptSetting = this.simpleXML("extract", this.gXmlConfigString, "KPAconfig", "PromptAtShutDown", "").ToUpper();
-                    this.strActionAtShutDown = promptSetting;
+                    this.strActionAtShutDown = this.simpleXML("extract", this.gXmlConfigString, "KPAconfig", "PromptAtShutDown", "").ToUpper();
                     // FALSE, NO and KEEP turn the prompt off and keep that word as the shutdown
                     // action. Any other value, including a missing entry, means prompt, stored as
                     // "YES".
-                    if ((promptSetting != "FALSE") && (this.strActionAtShutDown != "NO") && (this.strActionAtShutDown != "KEEP"))
+                    if ((this.strActionAtShutDown != "FALSE") && (this.strActionAtShutDown != "NO") && (this.strActionAtShutDown != "KEEP"))
                     {
                         this.isPromptAtShutDown = true;
                         this.strActionAtShutDown = "YES";
@@ -733,8 +722,7 @@ namespace FANticipator
                     {
                         this.isPromptAtShutDown = false;
                     }
-                    string fanMinimum = this.simpleXML("extract", this.gXmlConfigString, "KPAsettings", "FanMinimum", "");
-                    this.strKPAFanMinimum = fanMinimum;
+                    this.strKPAFanMinimum = this.simpleXML("extract", this.gXmlConfigString, "KPAsettings", "FanMinimum", "");
                     if ("012345".Contains(this.strKPAFanMinimum) && (this.strKPAFanMinimum.Length == 1))
                     {
                         if (this.strKPAFanMinimum != "0")
@@ -781,9 +769,8 @@ namespace FANticipator
                         this.checkBoxFan1RxRun.Checked = false;
                         this.checkBoxFanTxRun.Checked = false;
                     }
-                    string fan1Until = this.simpleXML("extracttoupper", this.gXmlConfigString, "KPAsettings", "Fan1RxRunUntil", "");
-                    this.strFan1RxRunUntil = fan1Until;
-                    int.TryParse(fan1Until, out int fan1UntilValue);
+                    this.strFan1RxRunUntil = this.simpleXML("extracttoupper", this.gXmlConfigString, "KPAsettings", "Fan1RxRunUntil", "");
+                    int.TryParse(this.strFan1RxRunUntil, out int fan1UntilValue);
                     // Setting Value fires the ValueChanged handler, which enforces the #1 < #2
                     // ordering and writes the value back into the config string. A missing entry,
                     // text or a value outside the up-down's range keeps the up-down's own value.
@@ -791,9 +778,8 @@ namespace FANticipator
                     {
                         this.upDownFan1RxRunUntil.Value = fan1UntilValue;
                     }
-                    string fan2Until = this.simpleXML("extracttoupper", this.gXmlConfigString, "KPAsettings", "Fan2RxRunUntil", "");
-                    this.strFan2RxRunUntil = fan2Until;
-                    int.TryParse(fan2Until, out int fan2UntilValue);
+                    this.strFan2RxRunUntil = this.simpleXML("extracttoupper", this.gXmlConfigString, "KPAsettings", "Fan2RxRunUntil", "");
+                    int.TryParse(this.strFan2RxRunUntil, out int fan2UntilValue);
                     if ((fan2UntilValue >= this.upDownFan2RxRunUntil.Minimum) && (fan2UntilValue <= this.upDownFan2RxRunUntil.Maximum))
                     {
                         this.upDownFan2RxRunUntil.Value = fan2UntilValue;
@@ -1976,9 +1962,8 @@ namespace FANticipator
                 Application.Exit();
                 Module1.exit(1);
             }
-            short current = this.intProgressPtr;
-            short previous = current;
-            this.intProgressPtr = (short)(current + 1);
+            short previous = this.intProgressPtr;
+            this.intProgressPtr++;
             // The indicator grows one dash per tick and starts over once the count passes 10, so
             // one cycle is 12 ticks.
             if (previous > 10)
@@ -2005,19 +1990,15 @@ namespace FANticipator
 
         private void form_main_FormClosing(object sender, FormClosingEventArgs e)
         {
-            string str;
-            Size size;
             this.timerTcpPacket.Stop();
             // Convert.ToString of a Point gives "{X=120,Y=80}" and of a Size gives "{Width=400,
             // Height=410}", the exact prefixes and suffixes the constructor searches for, so the
             // saved layout can be read back next start.
             this.gXmlConfigString = this.simpleXML("modify", this.gXmlConfigString, "FORM", "LOCATION", Convert.ToString(this.Location));
-            size = this.Size;
-            str = this.simpleXML("modify", this.gXmlConfigString, "FORM", "SIZE", Convert.ToString(size));
-            this.gXmlConfigString = str;
+            this.gXmlConfigString = this.simpleXML("modify", this.gXmlConfigString, "FORM", "SIZE", Convert.ToString(this.Size));
             // The whole in-memory config is written here, so the checkbox and up-down edits made
             // while running are saved only at close.
-            if (writeXMLFile(gXmlConfigFileName, str) != 0)
+            if (this.writeXMLFile(this.gXmlConfigFileName, this.gXmlConfigString) != 0)
             {
                 MessageBox.Show("The fanticipator.xml config file could not be written. The window's location and size and the fan settings were not saved.", "FANticipator ERROR - configuration file fanticipator.xml");
             }
@@ -2025,14 +2006,14 @@ namespace FANticipator
             {
                 // The question is shown only while connected, prompting is enabled, and no earlier
                 // path has already marked the program as closing.
-                if (this.isPromptAtShutDown && !this.isFANticipatorClosing && (Convert.ToString(MessageBox.Show("Should FANticipator turn off the amplifier when closing?\r\r\r\n" + "[ Control this prompt with <PromptAtShutDown> in Setup ]\r\n" + "[ show prompt=YES, turn amp off=NO, leave amp on=KEEP ]\r\n", "PROGRAM CLOSE - Turn off the KPA1500?", MessageBoxButtons.YesNo)) == "Yes"))
+                if (this.isPromptAtShutDown && !this.isFANticipatorClosing && (MessageBox.Show("Should FANticipator turn off the amplifier when closing?\r\r\r\n" + "[ Control this prompt with <PromptAtShutDown> in Setup ]\r\n" + "[ show prompt=YES, turn amp off=NO, leave amp on=KEEP ]\r\n", "PROGRAM CLOSE - Turn off the KPA1500?", MessageBoxButtons.YesNo) == DialogResult.Yes))
                 {
                     // In this setting "NO" means switch the amplifier off. It matches the meaning
                     // of a <PromptAtShutDown>NO</PromptAtShutDown> entry, which skips the prompt
                     // and turns the amp off.
                     this.strActionAtShutDown = "NO";
                 }
-                if ((this.strActionAtShutDown != "KEEP") && (this.strActionAtShutDown == "NO"))
+                if (this.strActionAtShutDown == "NO")
                 {
                     // Set before the last query so that query can tell it is the shutdown request
                     // rather than a normal poll.
@@ -2074,20 +2055,14 @@ namespace FANticipator
 
         private void upDownFan1RxRunUntil_ValueChanged(object sender, EventArgs e)
         {
-            decimal newValue;
-            decimal value;
-            decimal fan1Value = this.upDownFan1RxRunUntil.Value;
             // Keeps threshold #1 strictly below threshold #2. Assigning Value re-enters this
             // handler, so #1 steps down one at a time until it is lower. For example, with both at
             // 40, #1 becomes 39.
-            if (this.upDownFan2RxRunUntil.Value <= fan1Value)
+            if (this.upDownFan2RxRunUntil.Value <= this.upDownFan1RxRunUntil.Value)
             {
-                value = this.upDownFan1RxRunUntil.Value;
-                newValue = value - 1M;
-                this.upDownFan1RxRunUntil.Value = newValue;
+                this.upDownFan1RxRunUntil.Value = this.upDownFan1RxRunUntil.Value - 1;
             }
-            value = this.upDownFan1RxRunUntil.Value;
-            this.gXmlConfigString = this.simpleXML("modify", this.gXmlConfigString, "KPAsettings", "Fan1RxRunUntil", Convert.ToString(value));
+            this.gXmlConfigString = this.simpleXML("modify", this.gXmlConfigString, "KPAsettings", "Fan1RxRunUntil", Convert.ToString(this.upDownFan1RxRunUntil.Value));
         }
 
         private void checkBoxFan2RxRun_CheckedChanged(object sender, EventArgs e)
@@ -2104,19 +2079,13 @@ namespace FANticipator
 
         private void upDownFan2RxRunUntil_ValueChanged(object sender, EventArgs e)
         {
-            decimal newValue;
-            decimal value;
-            decimal fan1Value = this.upDownFan1RxRunUntil.Value;
             // Mirror rule for threshold #2: it steps up until it is above #1. Because #1 can be at
             // most 40 and #2 at most 55, a higher value is always within reach.
-            if (this.upDownFan2RxRunUntil.Value <= fan1Value)
+            if (this.upDownFan2RxRunUntil.Value <= this.upDownFan1RxRunUntil.Value)
             {
-                value = this.upDownFan2RxRunUntil.Value;
-                newValue = value + 1M;
-                this.upDownFan2RxRunUntil.Value = newValue;
+                this.upDownFan2RxRunUntil.Value = this.upDownFan2RxRunUntil.Value + 1;
             }
-            value = this.upDownFan2RxRunUntil.Value;
-            this.gXmlConfigString = this.simpleXML("modify", this.gXmlConfigString, "KPAsettings", "Fan2RxRunUntil", Convert.ToString(value));
+            this.gXmlConfigString = this.simpleXML("modify", this.gXmlConfigString, "KPAsettings", "Fan2RxRunUntil", Convert.ToString(this.upDownFan2RxRunUntil.Value));
         }
 
         /// <summary>
@@ -2163,7 +2132,7 @@ namespace FANticipator
 
         private void pixBoxEditConfig_Click(object sender, EventArgs e)
         {
-            if (Convert.ToString(MessageBox.Show("Use the text editor to change the values for:\r\n" + "IP Address, MAC Address, Port Number, Polling Interval\r\n" + "and Prompt At Shutdown.\r\n\r\n" + "Press <OK> to open Notepad and edit those values. The program\r\n" + "will close and you can restart FANticipator with the new settings.\r\n\r\n\r\n" + "All other settings in FANticipator are updated and saved\r\n" + "when you make program changes.\r\n" + "Press <Cancel> to return to the program.\r\n", "FANticipator EDIT SETTINGS - in fanticipator.xml", MessageBoxButtons.OKCancel)) == "OK")
+            if (MessageBox.Show("Use the text editor to change the values for:\r\n" + "IP Address, MAC Address, Port Number, Polling Interval\r\n" + "and Prompt At Shutdown.\r\n\r\n" + "Press <OK> to open Notepad and edit those values. The program\r\n" + "will close and you can restart FANticipator with the new settings.\r\n\r\n\r\n" + "All other settings in FANticipator are updated and saved\r\n" + "when you make program changes.\r\n" + "Press <Cancel> to return to the program.\r\n", "FANticipator EDIT SETTINGS - in fanticipator.xml", MessageBoxButtons.OKCancel) == DialogResult.OK)
             {
                 Process.Start("Notepad", this.gXmlConfigFileName);
                 // Marking the program as closing makes the close handler skip the turn-off prompt
