@@ -122,22 +122,24 @@ namespace FANticipator
 
         /// <summary>
         /// Small string-based XML helper that works on plain text, not a parser. localCommand picks
-        /// the operation and parm1 is usually the document. Tags are matched literally as
-        /// "&lt;name&gt;" and "&lt;/name&gt;", so attributes or extra spaces inside a tag are not
-        /// recognised. An empty parm1 always returns an empty string, whatever the command.
+        /// the operation on the document localXMLstring (for "create", its declaration), the
+        /// element named localParent and its child localChild with the text localValue. Tags are
+        /// matched literally as "&lt;name&gt;" and "&lt;/name&gt;", so attributes or extra spaces
+        /// inside a tag are not recognised. An empty localXMLstring always returns an empty
+        /// string, whatever the command.
         /// </summary>
-        public string simpleXML(string localCommand, string parm1, string parm2, string parm3, string parm4)
+        public string simpleXML(string localCommand, string localXMLstring, string localParent, string localChild, string localValue)
         {
             string result = string.Empty;
-            if (parm1 == result)
+            if (localXMLstring == result)
             {
                 return result;
             }
             if (localCommand == "create")
             {
-                result = "<?" + parm1 + "?>\n";
-                result = result + "<" + parm2 + ">\n";
-                result = result + "</" + parm2 + ">";
+                result = "<?" + localXMLstring + "?>\n";
+                result = result + "<" + localParent + ">\n";
+                result = result + "</" + localParent + ">";
                 return result;
             }
             // "stripped" removes every tab, CR and LF. "pretty" then also breaks lines between
@@ -145,8 +147,8 @@ namespace FANticipator
             // up indentation.
             if (localCommand == "pretty" || localCommand == "stripped")
             {
-                string stripped = parm1;
-                if (parm1.Contains("\t"))
+                string stripped = localXMLstring;
+                if (localXMLstring.Contains("\t"))
                 {
                     do
                     {
@@ -202,82 +204,80 @@ namespace FANticipator
             }
             if (localCommand == "version")
             {
-                int startIndex = parm1.IndexOf("<?");
+                int startIndex = localXMLstring.IndexOf("<?");
                 // Length runs from "<?" up to and including "?>". For "<?xml version=\"1.0\"?>" at
                 // position 0 that is the index of "?>" plus 2.
-                int length = parm1.IndexOf("?>") + (2 - startIndex);
+                int length = localXMLstring.IndexOf("?>") + 2 - startIndex;
                 if (length < 1)
                 {
                     return "NO VERSION";
                 }
-                return parm1.Substring(startIndex, length);
+                return localXMLstring.Substring(startIndex, length);
             }
             if (localCommand == "addstanza")
             {
                 // Needs "?>" to end at or after position 9, which means a header declaration has
                 // to be present before a stanza is appended.
-                if ((parm1.IndexOf("?>") + 1) < 10)
+                if ((localXMLstring.IndexOf("?>") + 1) < 10)
                 {
                     return "NO VERSION";
                 }
-                result = parm1 + parm2;
-                return (result + "\r\n");
+                return localXMLstring + localParent + "\r\n";
             }
             if (localCommand == "addparent")
             {
-                return (((((parm1 + "<") + parm2 + "></") + parm2) + ">"));
+                return localXMLstring + "<" + localParent + "></" + localParent + ">";
             }
             if ((localCommand == "parent") || (localCommand == "stanza"))
             {
-                int startIndex = parm1.IndexOf("<" + parm2 + ">");
+                int startIndex = localXMLstring.IndexOf("<" + localParent + ">");
                 // If the opening tag is missing or sits beyond 4096 characters, the end falls back
                 // to 4096. Otherwise the end is just past "</name>": close index + name length +
                 // 3.
-                int stanzaEnd = (startIndex < 0 || (startIndex > 4096)) ? 4096 : (((parm2.Length + parm1.IndexOf("</" + parm2 + ">", startIndex)) + 3));
+                int stanzaEnd = (startIndex < 0 || startIndex > 4096) ? 4096 : localParent.Length + localXMLstring.IndexOf("</" + localParent + ">", startIndex) + 3;
                 // Content starts right after "<name>". For "<FORM>" found at 0, that is 4 + 0 + 2
                 // = 6.
-                int contentStart = ((parm2.Length + parm1.IndexOf("<" + parm2 + ">")) + 2);
-                int contentLength = (parm1.IndexOf("</" + parm2 + ">") - contentStart);
-                if ((contentLength < 0 || contentLength > 4096))
+                int contentStart = localParent.Length + localXMLstring.IndexOf("<" + localParent + ">") + 2;
+                int contentLength = localXMLstring.IndexOf("</" + localParent + ">") - contentStart;
+                if (contentLength < 0 || contentLength > 4096)
                 {
                     return "MISSING PARENT";
                 }
                 if (localCommand == "parent")
                 {
-                    return parm2;
+                    return localParent;
                 }
                 if (localCommand == "stanza")
                 {
-                    return parm1.Substring(startIndex, stanzaEnd - startIndex);
+                    return localXMLstring.Substring(startIndex, stanzaEnd - startIndex);
                 }
             }
             if (localCommand == "deleteparent")
             {
-                int startIndex = parm1.IndexOf("<" + parm2 + ">");
+                int startIndex = localXMLstring.IndexOf("<" + localParent + ">");
                 // The range covers the opening tag through the whole closing tag, which adds name
                 // length + 3 for "</" and ">".
-                int removeLength = (parm1.IndexOf("</" + parm2 + ">") + parm2.Length) + (3 - startIndex);
-                if ((removeLength < 0 || (startIndex + removeLength) > parm1.Length))
+                int removeLength = localXMLstring.IndexOf("</" + localParent + ">") + localParent.Length + 3 - startIndex;
+                if (removeLength < 0 || startIndex + removeLength > localXMLstring.Length)
                 {
                     return "";
                 }
-                return parm1.Remove(startIndex, removeLength);
+                return localXMLstring.Remove(startIndex, removeLength);
             }
             if (localCommand == "addchild")
             {
-                string close = ">";
-                string child = "<" + parm3 + close + parm4 + "</" + parm3 + close;
+                string child = "<" + localChild + ">" + localValue + "</" + localChild + ">";
                 // The child goes just before the parent's closing tag, so repeated calls keep the
                 // children in call order.
-                int insertAt = parm1.IndexOf("</" + parm2 + ">");
-                return parm1.Insert(insertAt, child);
+                int insertAt = localXMLstring.IndexOf("</" + localParent + ">");
+                return localXMLstring.Insert(insertAt, child);
             }
-            if (((localCommand == "extract") || (localCommand == "extracttoupper")) || (localCommand == "modify"))
+            if ((localCommand == "extract") || (localCommand == "extracttoupper") || (localCommand == "modify"))
             {
                 // Index just past the parent's opening tag. For "<KPAconfig>" at position 0 this
                 // is 9 + 0 + 2 = 11.
-                int parentStart = (parm2.Length + parm1.IndexOf("<" + parm2 + ">")) + 2;
-                int parentEnd = parm1.IndexOf("</" + parm2 + ">", parentStart);
+                int parentStart = localParent.Length + localXMLstring.IndexOf("<" + localParent + ">") + 2;
+                int parentEnd = localXMLstring.IndexOf("</" + localParent + ">", parentStart);
                 if (parentEnd == -1 || parentEnd <= parentStart)
                 {
                     return "MISSING PARENT";
@@ -285,8 +285,8 @@ namespace FANticipator
                 // The child is searched only from inside the parent onward. Both tag searches
                 // start at parentStart, so the first matching child after the parent's opening tag
                 // wins.
-                int childStart = (parm3.Length + parm1.IndexOf("<" + parm3 + ">", parentStart)) + 2;
-                int childEnd = parm1.IndexOf("</" + parm3 + ">", parentStart);
+                int childStart = localChild.Length + localXMLstring.IndexOf("<" + localChild + ">", parentStart) + 2;
+                int childEnd = localXMLstring.IndexOf("</" + localChild + ">", parentStart);
                 int length = childEnd - childStart;
                 if (childEnd == -1 || childEnd < childStart)
                 {
@@ -294,40 +294,39 @@ namespace FANticipator
                 }
                 if (localCommand == "extract")
                 {
-                    return parm1.Substring(childStart, length);
+                    return localXMLstring.Substring(childStart, length);
                 }
                 if (localCommand == "extracttoupper")
                 {
-                    result = parm1.Substring(childStart, length);
-                    return result.ToUpper();
+                    return localXMLstring.Substring(childStart, length).ToUpper();
                 }
                 if (localCommand == "modify")
                 {
                     // "modify" replaces only the text between the child tags and leaves the tags
                     // themselves as they are.
-                    parm1 = parm1.Remove(childStart, length);
-                    return parm1.Insert(childStart, parm4);
+                    localXMLstring = localXMLstring.Remove(childStart, length);
+                    return localXMLstring.Insert(childStart, localValue);
                 }
             }
             if (localCommand == "deletechild")
             {
                 // Searching from one past the '<' keeps later searches inside or after this
                 // parent. Any lookup failure returns the document unchanged instead of throwing.
-                int startIndex = parm1.IndexOf("<" + parm2 + ">") + 1;
-                int parentLength = parm1.IndexOf("</" + parm2 + ">", startIndex) - startIndex;
+                int startIndex = localXMLstring.IndexOf("<" + localParent + ">") + 1;
+                int parentLength = localXMLstring.IndexOf("</" + localParent + ">", startIndex) - startIndex;
                 if (parentLength < 0 || parentLength > 4096)
                 {
-                    return parm1;
+                    return localXMLstring;
                 }
-                int childStart = parm1.IndexOf("<" + parm3 + ">", startIndex);
+                int childStart = localXMLstring.IndexOf("<" + localChild + ">", startIndex);
                 // Removal spans the child's opening tag through "</child>", which adds child
                 // length + 3 for "</" and ">".
-                int removeLength = parm1.IndexOf("</" + parm3 + ">", startIndex) + parm3.Length + (3 - childStart);
+                int removeLength = localXMLstring.IndexOf("</" + localChild + ">", startIndex) + localChild.Length + 3 - childStart;
                 if (removeLength > 4096 || removeLength <= 0)
                 {
-                    return parm1;
+                    return localXMLstring;
                 }
-                return parm1.Remove(childStart, removeLength);
+                return localXMLstring.Remove(childStart, removeLength);
             }
             return result;
         }
