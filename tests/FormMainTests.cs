@@ -73,8 +73,7 @@ namespace FANticipator.Tests
                 Assert.Equal(0, form.intKPAFanMinimum);
                 Assert.True(Find<CheckBox>(form, "checkBoxFanTxRun").Checked);
                 Assert.True(Find<CheckBox>(form, "checkBoxFan2RxRun").Checked);
-                System.Windows.Forms.Timer poll = (System.Windows.Forms.Timer)typeof(form_main).GetField("timerTcpPacket", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                Assert.Equal(500, poll.Interval);
+                Assert.Equal(500, PollTimer(form).Interval);
                 Assert.Equal(child == "Fan1RxRunUntil" ? 40 : 30, Find<NumericUpDown>(form, "upDownFan1RxRunUntil").Value);
                 Assert.Equal(child == "Fan2RxRunUntil" ? 55 : 50, Find<NumericUpDown>(form, "upDownFan2RxRunUntil").Value);
             }
@@ -185,10 +184,13 @@ namespace FANticipator.Tests
                 using (form_main form = NewForm())
                 {
                     form.queryTcpServer("127.0.0.1", amp.Port);
+                    // The first poll ends with ^SN;: once it is read, so is all that poll sent.
+                    amp.WaitFor("^SN;");
                     int before = amp.Lines.Count;
                     form.isFANticipatorClosing = true;
                     Assert.Equal(0, form.queryTcpServer("127.0.0.1", amp.Port));
                     Assert.True(amp.HasExited);
+                    amp.WaitFor("amplifier turned off");
                     Assert.Equal(new[] { "^ON0;", "amplifier turned off" }, amp.Lines.Skip(before).Where(line => line != null));
                 }
             }
@@ -203,12 +205,15 @@ namespace FANticipator.Tests
                 using (form_main form = NewForm())
                 {
                     form.queryTcpServer("127.0.0.1", amp.Port);
+                    // The first poll ends with ^SN;: once it is read, so is all that poll sent.
+                    amp.WaitFor("^SN;");
                     int before = amp.Lines.Count;
                     Find<RadioButton>(form, "radioButtonStandby").Checked = true;
                     Find<RadioButton>(form, "radioButtonAnt2").Checked = true;
                     Find<RadioButton>(form, "radioButtonBypass").Checked = true;
                     form.queryTcpServer("127.0.0.1", amp.Port);
                     form.queryTcpServer("127.0.0.1", amp.Port);
+                    amp.WaitFor("^AI0;");
                     Assert.Equal(new[] { "^OS0;", "^AN2;", "^AI0;" }, amp.Lines.Skip(before).Where(line => line.Any(char.IsDigit)));
                     Assert.True(Find<RadioButton>(form, "radioButtonStandby").Checked);
                     Assert.True(Find<RadioButton>(form, "radioButtonAnt2").Checked);
@@ -216,7 +221,7 @@ namespace FANticipator.Tests
                     // After a Tune the amplifier reports the ATU in line.
                     Find<RadioButton>(form, "radioButtonTune").Checked = true;
                     form.queryTcpServer("127.0.0.1", amp.Port);
-                    Assert.Contains("^FT;", amp.Lines);
+                    amp.WaitFor("^FT;");
                     Assert.True(Find<RadioButton>(form, "radioButtonIn").Checked);
                 }
             }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -87,7 +88,15 @@ namespace FANticipator.Tests
         {
             form_main form = null;
             Assert.Empty(CloseMessageBoxes(() => form = new form_main()));
+            // The tests poll themselves: a tick of the form's own poll inside a message box would
+            // end the test host once the stand-in is gone.
+            PollTimer(form).Stop();
             return form;
+        }
+
+        public static System.Windows.Forms.Timer PollTimer(form_main form)
+        {
+            return (System.Windows.Forms.Timer)typeof(form_main).GetField("timerTcpPacket", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
     }
 
