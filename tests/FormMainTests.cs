@@ -180,12 +180,8 @@ namespace FANticipator.Tests
         {
             using (AmpStandIn amp = new AmpStandIn())
             {
-                WriteConfig("Port", amp.Port);
-                using (form_main form = NewForm())
+                using (form_main form = PolledForm(amp))
                 {
-                    form.queryTcpServer("127.0.0.1", amp.Port);
-                    // The first poll ends with ^SN;: once it is read, so is all that poll sent.
-                    amp.WaitFor("^SN;");
                     int before = amp.Lines.Count;
                     form.isFANticipatorClosing = true;
                     Assert.Equal(0, form.queryTcpServer("127.0.0.1", amp.Port));
@@ -201,12 +197,8 @@ namespace FANticipator.Tests
         {
             using (AmpStandIn amp = new AmpStandIn())
             {
-                WriteConfig("Port", amp.Port);
-                using (form_main form = NewForm())
+                using (form_main form = PolledForm(amp))
                 {
-                    form.queryTcpServer("127.0.0.1", amp.Port);
-                    // The first poll ends with ^SN;: once it is read, so is all that poll sent.
-                    amp.WaitFor("^SN;");
                     int before = amp.Lines.Count;
                     Find<RadioButton>(form, "radioButtonStandby").Checked = true;
                     Find<RadioButton>(form, "radioButtonAnt2").Checked = true;

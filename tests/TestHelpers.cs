@@ -94,6 +94,19 @@ namespace FANticipator.Tests
             return form;
         }
 
+        /// <summary>
+        /// A form on the stand-in's port that has polled it once. The first poll ends with ^SN;:
+        /// once that is read, so is all that poll sent.
+        /// </summary>
+        public static form_main PolledForm(AmpStandIn amp)
+        {
+            WriteConfig("Port", amp.Port);
+            form_main form = NewForm();
+            form.queryTcpServer("127.0.0.1", amp.Port);
+            amp.WaitFor("^SN;");
+            return form;
+        }
+
         public static System.Windows.Forms.Timer PollTimer(form_main form)
         {
             return (System.Windows.Forms.Timer)typeof(form_main).GetField("timerTcpPacket", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
